@@ -1,0 +1,53 @@
+using UnityEngine;
+
+public class MeshMerge : MonoBehaviour {
+
+    // Use this for initialization
+    void Start() {
+        Merge();
+    }
+
+    // Update is called once per frame
+    void Update() {
+    
+    }
+
+    public void Merge() {
+
+        MeshFilter filter = transform.GetComponent<MeshFilter>();
+
+        // Clears this object's own mesh before combining, since GetComponentsInChildren also
+        // returns this object's filter.
+        filter.mesh.Clear();
+
+        MeshFilter[] renderer = this.GetComponentsInChildren<MeshFilter>(true);
+
+        // Every part uses the first filter's material, so the children are assumed to share one
+        // material.
+        transform.GetComponent<MeshRenderer>().material = renderer[0].renderer.sharedMaterial;
+
+        // One slot fewer than filters, because this object's own filter is skipped. If it is
+        // missing from the array, the last write overflows.
+        CombineInstance[] combine = new CombineInstance[renderer.Length - 1];
+        int i = 0;
+        int n = 0;
+        while (i < renderer.Length) {
+
+            if (filter != renderer[i]) {
+                combine[n].mesh = renderer[i].sharedMesh;
+                combine[n].transform = renderer[i].transform.localToWorldMatrix;
+                n++;
+            }
+            // Every filter, including this object's, is disabled; line 664 turns this object back
+            // on afterwards.
+            renderer[i].gameObject.SetActive(false);
+
+            i++;
+        }
+
+        filter.mesh.CombineMeshes(combine);
+        transform.gameObject.SetActive(true);
+        // The collider is given the combined mesh so physics matches the merged geometry.
+        transform.gameObject.GetComponent<MeshCollider>().sharedMesh = transform.gameObject.GetComponent<MeshFilter>().mesh;
+    }
+}
