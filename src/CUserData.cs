@@ -147,7 +147,7 @@ public class CUserData {
     /// Copies the 2x6 statics grid row by row into a flat array, so team t and stat s land at t * 6
     /// + s; the stat getters below use the same index.
     /// </summary>
-    private CPlayInfo buildPlayInfo(CCharacterPlayInfo info, string nation, int league, int stage, bool isSuddenDeath) {
+    private CPlayInfo buildPlayInfo(CCharacterPlayInfo info, string nation, int league, int stage, bool isSuddenDeath, int scoreA, int scoreB) {
         CPlayInfo playInfo = new CPlayInfo();
         for (int i = 0; i < 2; i++) {
             for (int j = 0; j < 6; j++) {
@@ -157,10 +157,11 @@ public class CUserData {
         playInfo.League = league;
         playInfo.Stage = stage;
         playInfo.SuddenDeath = isSuddenDeath;
+        playInfo.ScoreA = scoreA;
+        playInfo.ScoreB = scoreB;
 
         // Star rating: 3 for a clean sheet with at least three goals, 2 for a margin of two or
-        // more, 1 for any win, 0 otherwise. The scores are read from the new CPlayInfo, not from
-        // the arguments.
+        // more, 1 for any win, 0 otherwise.
         if (3 <= playInfo.ScoreA && playInfo.ScoreB == 0) {
             playInfo.Star = 3;
         } else if (2 <= playInfo.ScoreA - playInfo.ScoreB) {
@@ -179,7 +180,7 @@ public class CUserData {
     /// </summary>
     public void AddSurvivalPlay(string nation, int scoreA, int scoreB, int ball) {
         CCharacterPlayInfo info = GetPlayInfo(nation);
-        CPlayInfo playInfo = buildPlayInfo(info, nation, 1, scoreA, false);
+        CPlayInfo playInfo = buildPlayInfo(info, nation, 1, scoreA, false, scoreA, scoreB);
 
         if (CMonoSingleton<CPlayerSetting>.Instance.SurvivalNations.Count <= scoreA) {
             info.SurvivalWin++;
@@ -200,7 +201,7 @@ public class CUserData {
     /// </summary>
     public void AddTournamentPlay(string nation, int scoreA, int scoreB, bool isSudden, int round) {
         CCharacterPlayInfo info = GetPlayInfo(nation);
-        CPlayInfo playInfo = buildPlayInfo(info, nation, 1, round, isSudden);
+        CPlayInfo playInfo = buildPlayInfo(info, nation, 1, round, isSudden, scoreA, scoreB);
         if (round == 1) {
             info.TournamentPlays.Clear();
         }
@@ -223,7 +224,7 @@ public class CUserData {
             return;
         CCharacterPlayInfo info = GetPlayInfo(nation);
 
-        CPlayInfo playInfo = buildPlayInfo(info, nation, league, stage, isSudden);
+        CPlayInfo playInfo = buildPlayInfo(info, nation, league, stage, isSudden, scoreA, scoreB);
 
         // Replaying a stage replaces its earlier record, so each league and stage pair appears at
         // most once in ArcadePlays.

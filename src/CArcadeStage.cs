@@ -1,0 +1,5 @@
+public class CArcadeStage {
+    public int league;
+    public int stageNo;
+    public string nation;
+}

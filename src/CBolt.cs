@@ -1,0 +1,8 @@
+using UnityEngine;
+
+// A bolt drawn from StartObject to TargetObject, or to CollisionObject once it hits.
+public class CBolt : MonoBehaviour {
+    public GameObject StartObject;
+    public GameObject TargetObject;
+    public GameObject CollisionObject;
+}

@@ -1,0 +1,3 @@
+public class CCharacterData {
+    public string code;
+}

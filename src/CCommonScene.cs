@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class CCommonScene : MonoBehaviour {
+    protected virtual void Start() {
+    }
+
+    protected virtual void Update() {
+    }
+}

@@ -1,0 +1,11 @@
+public class CSingleton<T> where T : class, new() {
+    private static T instance;
+
+    public static T Instance {
+        get {
+            if (instance == null)
+                instance = new T();
+            return instance;
+        }
+    }
+}

@@ -1,0 +1,3 @@
+// The ball; its object holds the Rigidbody.
+public class CSoccerBall : CSceneSingleton<CSoccerBall> {
+}

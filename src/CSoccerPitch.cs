@@ -1,0 +1,5 @@
+public class CSoccerPitch : CSceneSingleton<CSoccerPitch> {
+    public bool GameOn;
+
+    public CSoccerTeam[] _team;
+}
