@@ -18,8 +18,6 @@ public static class Program {
         Frames(15);
         PrintArcade(arcade);
 
-        Click(arcade, 2);
-        Console.WriteLine("clicked stage 2: stage {0}, opponent {1}", setting.SelectedArcadeStage, setting.SelectedCharacter[1]);
         Click(arcade, 1);
         Console.WriteLine("clicked stage 1: stage {0}, opponent {1}", setting.SelectedArcadeStage, setting.SelectedCharacter[1]);
 
@@ -72,19 +70,34 @@ public static class Program {
             Time.Step(0.02f);
     }
 
+    public static Transform Slot(CArcade arcade, int stageNo) {
+        return arcade.SlotGridParent.transform.FindChild(stageNo.ToString());
+    }
+
     public static void Click(CArcade arcade, int stageNo) {
-        arcade.SlotGridParent.transform.FindChild(stageNo.ToString()).FindChild("Back").gameObject.SendMessage("OnClick");
+        Slot(arcade, stageNo).FindChild("Back").gameObject.SendMessage("OnClick");
+    }
+
+    // A slot as shown: its labels, flag and face, stars, and whether it is locked and selected.
+    public static string Describe(Transform slot) {
+        string text = slot.name + ":";
+        foreach (string child in new[] { "Nation", "No", "Score" })
+            text += " " + slot.FindChild(child).GetComponent<UILabel>().text + ",";
+        foreach (string child in new[] { "Flag", "Pattern/Face" })
+            text += " " + slot.FindChild(child).GetComponent<UISprite>().spriteName + ",";
+        text += " ";
+        for (int i = 1; i <= 3; i++)
+            text += slot.FindChild("Star" + i).gameObject.activeSelf ? "*" : "-";
+        if (slot.FindChild("Lock").gameObject.activeSelf)
+            text += ", locked";
+        if (!slot.FindChild("Back").GetComponent<UIButton>().isEnabled)
+            text += ", disabled";
+        return text + (slot.GetComponent<UIToggle>().value ? ", selected" : string.Empty);
     }
 
     static void PrintArcade(CArcade arcade) {
-        foreach (Transform slot in arcade.SlotGridParent.transform) {
-            string stars = string.Empty;
-            for (int i = 1; i <= 3; i++)
-                stars += slot.FindChild("Star" + i).gameObject.activeSelf ? "*" : "-";
-            Console.WriteLine("slot {0}: {1}, {2}, {3}, stars {4}{5}{6}", slot.name, slot.FindChild("Nation").GetComponent<UILabel>().text,
-                slot.FindChild("No").GetComponent<UILabel>().text, slot.FindChild("Score").GetComponent<UILabel>().text, stars,
-                slot.FindChild("Lock").gameObject.activeSelf ? ", locked" : string.Empty, slot.GetComponent<UIToggle>().value ? ", selected" : string.Empty);
-        }
+        foreach (Transform slot in arcade.SlotGridParent.transform)
+            Console.WriteLine(Describe(slot));
         Console.WriteLine("scroll bar at {0}", arcade.SlotScrollBar.value);
     }
 
