@@ -80,8 +80,8 @@ public class CWeapon : MonoBehaviour {
             bullet.Speed = info.bulletSpeed;
             bullet.ScaleTime = info.bulletScaleTime;
 
-            // Multiplies rather than assigns, so on a reused pooled bullet the stun force builds
-            // up with each shot unless CBullet resets it.
+            // Multiplies the prefab's stun force: a bullet goes back to its pool with that force
+            // again (CBullet), so it does not build up on a reused bullet.
             bullet.StunForce *= info.bulletStunForce;
             bullet.StunRange = info.bulletStunRange;
 
