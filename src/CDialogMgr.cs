@@ -4,13 +4,12 @@ using UnityEngine;
 public class CDialogMgr {
     public CDialog Dialog;
 
-    public CDialog ShowCommon(string title, string message, Action ok, Action cancel, CDialog.ButtonType buttons) {
+    public void ShowCommon(string title, string message, Action ok, Action cancel, CDialog.ButtonType buttons) {
         Dialog = new GameObject("Dialog").AddComponent<CDialog>();
         Dialog.Title = title;
         Dialog.Message = message;
         Dialog.OnOK = ok;
         Dialog.OnCancel = cancel;
         Dialog.Buttons = buttons;
-        return Dialog;
     }
 }

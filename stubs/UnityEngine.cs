@@ -306,7 +306,7 @@ namespace UnityEngine {
 
     // The stand-in's clock: Invoke and coroutines wait on it, and only the host moves it.
     public static class Time {
-        public static float time;
+        internal static float time;
         private static List<KeyValuePair<float, Action>> waiting = new List<KeyValuePair<float, Action>>();
 
         internal static void Schedule(float delay, Action action) {
@@ -375,7 +375,7 @@ namespace UnityEngine {
     public static class Resources {
         public static Object Load(string path) {
             string file = Path.Combine(AppContext.BaseDirectory, "Resources", path + ".txt");
-            return File.Exists(file) ? new TextAsset { name = path, text = File.ReadAllText(file) } : null;
+            return File.Exists(file) ? new TextAsset { text = File.ReadAllText(file) } : null;
         }
     }
 
