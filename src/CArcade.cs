@@ -44,7 +44,7 @@ public class CArcade : CCommonScene {
             if (null == slot)
                 continue;
 
-            EventDelegate.Add(slot.GetComponentInChildren<UIButton>().onClick, new EventDelegate.Callback(this.OnClickSlot));
+            EventDelegate.Add(slot.GetComponentInChildren<UIButton>().onClick, new EventDelegate.Callback(() => this.OnClickSlot()));
 
             // The slot name is the stage number; OnClickSlot parses it back when it is called from
             // a button.

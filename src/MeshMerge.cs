@@ -22,9 +22,9 @@ public class MeshMerge : MonoBehaviour {
 
         MeshFilter[] renderer = this.GetComponentsInChildren<MeshFilter>(true);
 
-        // Every part uses the first filter's material, so the children are assumed to share one
-        // material.
-        transform.GetComponent<MeshRenderer>().material = renderer[0].renderer.sharedMaterial;
+        // Every part uses the first child's material (the first filter is this object's own), so the
+        // children are assumed to share one material.
+        transform.GetComponent<MeshRenderer>().material = renderer[1].renderer.sharedMaterial;
 
         // One slot fewer than filters, because this object's own filter is skipped. If it is
         // missing from the array, the last write overflows.
@@ -35,7 +35,7 @@ public class MeshMerge : MonoBehaviour {
 
             if (filter != renderer[i]) {
                 combine[n].mesh = renderer[i].sharedMesh;
-                combine[n].transform = renderer[i].transform.localToWorldMatrix;
+                combine[n].transform = transform.worldToLocalMatrix * renderer[i].transform.localToWorldMatrix;
                 n++;
             }
             // Every filter, including this object's, is disabled; line 664 turns this object back

@@ -55,8 +55,7 @@ public static class NGUITools {
 }
 
 public class EventDelegate {
-    // A button's callback is handed 0: the game reads it as "called from a button".
-    public delegate void Callback(int no);
+    public delegate void Callback();
 
     private Callback callback;
 
@@ -66,7 +65,7 @@ public class EventDelegate {
 
     public static void Execute(List<EventDelegate> list) {
         foreach (EventDelegate d in list)
-            d.callback(0);
+            d.callback();
     }
 }
 

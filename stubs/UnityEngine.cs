@@ -196,6 +196,14 @@ namespace UnityEngine {
             get { return new Matrix4x4 { m = N.Matrix4x4.CreateScale(localScale.ToNumerics()) * N.Matrix4x4.CreateFromQuaternion(rotation.q) * N.Matrix4x4.CreateTranslation(position.ToNumerics()) }; }
         }
 
+        public Matrix4x4 worldToLocalMatrix {
+            get {
+                N.Matrix4x4 inverse;
+                N.Matrix4x4.Invert(localToWorldMatrix.m, out inverse);
+                return new Matrix4x4 { m = inverse };
+            }
+        }
+
         // A name, or a path of names such as "Pattern/Face".
         public Transform FindChild(string path) {
             Transform found = this;
@@ -284,6 +292,11 @@ namespace UnityEngine {
 
     public struct Matrix4x4 {
         internal N.Matrix4x4 m;
+
+        // a * b moves a point by b, then by a.
+        public static Matrix4x4 operator *(Matrix4x4 a, Matrix4x4 b) {
+            return new Matrix4x4 { m = b.m * a.m };
+        }
 
         public Vector3 MultiplyPoint(Vector3 point) {
             return Vector3.From(N.Vector3.Transform(point.ToNumerics(), m));

@@ -46,9 +46,11 @@ public class GameSceneTests {
     [Fact]
     public void MeshMergeCombinesThePartsIntoItsOwnMesh() {
         MeshMerge merge = Program.BuildMerge();
+        merge.transform.position = new Vector3(1f, 0f, 0f);
         merge.gameObject.SendMessage("Start");
         Mesh mesh = merge.GetComponent<MeshFilter>().mesh;
-        Assert.Equal(new[] { Vector3.zero, Vector3.forward, Vector3.one, new Vector3(2f, 0f, 0f), new Vector3(2f, 0f, 1f), new Vector3(3f, 1f, 1f) }, mesh.vertices);
+        Assert.Equal(new[] { new Vector3(-1f, 0f, 0f), new Vector3(-1f, 0f, 1f), new Vector3(0f, 1f, 1f), new Vector3(1f, 0f, 0f), new Vector3(1f, 0f, 1f), new Vector3(2f, 1f, 1f) }, mesh.vertices);
+        Assert.Equal("Blank", merge.renderer.sharedMaterial.name);
         Assert.Equal(new[] { 0, 1, 2, 3, 4, 5 }, mesh.triangles);
         Assert.Same(mesh, merge.GetComponent<MeshCollider>().sharedMesh);
         Assert.Equal(new[] { true, false, false }, new[] { merge.gameObject.activeSelf, merge.transform.FindChild("Part0").gameObject.activeSelf, merge.transform.FindChild("Part1").gameObject.activeSelf });
