@@ -93,7 +93,7 @@ public class CArcade : CCommonScene {
 
                 // Scroll position as a fraction of the stage count; it is applied after a 0.2 s
                 // delay so the grid can lay out first.
-                firstScrollValue = (float)(stage.stageNo - 1) / (float)totalStage;
+                firstScrollValue = (stage.stageNo - 1) / (float)totalStage;
             }
         }
 
@@ -113,14 +113,13 @@ public class CArcade : CCommonScene {
 
             yield return new WaitForSeconds(showStarInterval);
 
-            Transform star1 = slot.transform.FindChild("Star" + i);
-            star1.gameObject.SetActive(true);
+            Transform star = slot.transform.FindChild("Star" + i);
+            star.gameObject.SetActive(true);
 
             // Starts each star at its tween's from scale, so the tween grows it from there.
-            Vector3 scale  = star1.GetComponent<TweenScale>().from*1f;
-            star1.transform.localScale = scale;
+            star.localScale = star.GetComponent<TweenScale>().from;
 
-            star1.GetComponent<UIPlayTween>().Play(true);
+            star.GetComponent<UIPlayTween>().Play(true);
             CSingleton<CAudioMgr>.Instance.PlaySound(ClearStageClip, string.Empty, false, false, false);
         }
 

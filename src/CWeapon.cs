@@ -106,7 +106,7 @@ public class CWeapon : MonoBehaviour {
 
         if (bullet.Bolt) {
             bullet.Bolt.StartObject = owner.BulletPosition;
-            bullet.Bolt.TargetObject = g.gameObject;
+            bullet.Bolt.TargetObject = g;
             bullet.Bolt.CollisionObject = null;
         }
     }
