@@ -20,27 +20,27 @@ public class MeshMerge : MonoBehaviour {
         // returns this object's filter.
         filter.mesh.Clear();
 
-        MeshFilter[] renderer = this.GetComponentsInChildren<MeshFilter>(true);
+        MeshFilter[] filters = this.GetComponentsInChildren<MeshFilter>(true);
 
         // Every part uses the first child's material (the first filter is this object's own), so the
         // children are assumed to share one material.
-        transform.GetComponent<MeshRenderer>().material = renderer[1].renderer.sharedMaterial;
+        transform.GetComponent<MeshRenderer>().material = filters[1].renderer.sharedMaterial;
 
         // One slot fewer than filters, because this object's own filter is skipped. If it is
         // missing from the array, the last write overflows.
-        CombineInstance[] combine = new CombineInstance[renderer.Length - 1];
+        CombineInstance[] combine = new CombineInstance[filters.Length - 1];
         int i = 0;
         int n = 0;
-        while (i < renderer.Length) {
+        while (i < filters.Length) {
 
-            if (filter != renderer[i]) {
-                combine[n].mesh = renderer[i].sharedMesh;
-                combine[n].transform = transform.worldToLocalMatrix * renderer[i].transform.localToWorldMatrix;
+            if (filter != filters[i]) {
+                combine[n].mesh = filters[i].sharedMesh;
+                combine[n].transform = transform.worldToLocalMatrix * filters[i].transform.localToWorldMatrix;
                 n++;
             }
-            // Every filter, including this object's, is disabled; line 664 turns this object back
-            // on afterwards.
-            renderer[i].gameObject.SetActive(false);
+            // Every filter, including this object's, is disabled; this object is turned back on
+            // once the meshes are combined.
+            filters[i].gameObject.SetActive(false);
 
             i++;
         }
