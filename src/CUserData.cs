@@ -238,9 +238,9 @@ public class CUserData {
             info.ArcadeWinMaxGoal = scoreA;
 
         if (scoreB < scoreA) {
-            // The league record rises only for a win and a clear type whose value is 2 or more.
-            // The stage record is a high-water mark per league.
-            if (2 <= (int)clearType && info.ArcadeLeage < league)
+            // The league record rises only for a win with a league clear or better. The stage
+            // record is a high-water mark per league.
+            if (CArcadeClearType.LEAGE <= clearType && info.ArcadeLeage < league)
                 info.ArcadeLeage = league;
 
             if (info.ArcadeStage[league - 1] < stage)
@@ -306,7 +306,6 @@ public class CUserData {
     }
 
     public int GetSurvivalStat(string nation, CSoccerTeam.SoccerColor team, int staticType) {
-        int total = 0;
         CCharacterPlayInfo info = GetPlayInfo(nation);
         // Returns -1 when there is no survival win or no stored run, so callers can show no stat.
         if (info.SurvivalWin == 0 || info.SurvivalPlays.Count == 0)
@@ -353,7 +352,6 @@ public class CUserData {
     }
 
     public int GetArcadeStat(string nation, CSoccerTeam.SoccerColor team, int statics, int league, int stage) {
-        int total = 0;
         CCharacterPlayInfo info = GetPlayInfo(nation);
         foreach (CPlayInfo play in info.ArcadePlays) {
             if (play.League == league && play.Stage == stage)
@@ -449,13 +447,11 @@ public class CUserData {
             string nation = CMonoSingleton<CPlayerSetting>.Instance.GameData.Characters[i].code;
             if (i < 4)
                 CharacterUnlocks.Add(nation, (n) => {
-                    return i <= GetArcadeWinCharacter() ? true : false;
+                    return i <= GetArcadeWinCharacter();
                 });
             else
                 CharacterUnlocks.Add(nation, (n) => {
-                    int survival = 0;
-                    survival = GetSurvivalWinCharacter();
-                    return i <= survival ? true : false;
+                    return i <= GetSurvivalWinCharacter();
                 });
         }
     }
@@ -493,7 +489,6 @@ public class CUserData {
         if (CharacterUnlocks.Count == 0)
             buildCharacterUnlock();
 
-        List<string> UnlockNations = new List<string>();
         int unlockCount = 0;
         int total = CMonoSingleton<CPlayerSetting>.Instance.GameData.Characters.Count;
         bool canUnlock = false;
